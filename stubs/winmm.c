@@ -33,8 +33,7 @@ static unsigned int open_device(const char *args)
 	char path[4096], name[64];
 	struct stat st;
 	struct device *dev;
-	if (sscanf(args, "\"%4095[^\"]\" alias %63s", path, name) != 2 &&
-	    sscanf(args, "%4095s alias %63s", path, name) != 2)
+	if (sscanf(args, "\"%4095[^\"]\" alias %63s", path, name) != 2)
 		return MCIERR_UNRECOGNIZED_COMMAND;
 	for (char *p = path; *p; p++)
 		if (*p == '\\')
