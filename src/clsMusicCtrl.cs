@@ -1,3 +1,4 @@
+using System;
 using System.Runtime.InteropServices;
 
 namespace HomePC;
@@ -7,7 +8,7 @@ public class clsMusicCtrl
 	private const string LS_Alias1 = "music1";
 
 	[DllImport("winmm.dll", EntryPoint = "mciSendStringA", CharSet = CharSet.Ansi, ExactSpelling = true, SetLastError = true)]
-	private static extern long mciSendString([MarshalAs(UnmanagedType.VBByRefStr)] ref string lpstrCommand, [MarshalAs(UnmanagedType.VBByRefStr)] ref string lpstrReturnString, long uReturnLength, long hwndCallback);
+	private static extern int mciSendString([MarshalAs(UnmanagedType.VBByRefStr)] ref string lpstrCommand, [MarshalAs(UnmanagedType.VBByRefStr)] ref string lpstrReturnString, int uReturnLength, IntPtr hwndCallback);
 
 	public void runMP3(ref string strPath)
 	{
@@ -17,16 +18,16 @@ public class clsMusicCtrl
 		string text = "open \"" + strPath + "\" alias music1";
 		string lpstrReturnString = "";
 		// Return values are ignored, so a missing or unplayable file fails without notice.
-		mciSendString(ref text, ref lpstrReturnString, 0L, 0L);
+		mciSendString(ref text, ref lpstrReturnString, 0, IntPtr.Zero);
 		text = "play music1";
 		lpstrReturnString = "";
-		mciSendString(ref text, ref lpstrReturnString, 0L, 0L);
+		mciSendString(ref text, ref lpstrReturnString, 0, IntPtr.Zero);
 	}
 
 	public void stopMusic()
 	{
 		string text = "close music1";
 		string lpstrReturnString = "";
-		mciSendString(ref text, ref lpstrReturnString, 0L, 0L);
+		mciSendString(ref text, ref lpstrReturnString, 0, IntPtr.Zero);
 	}
 }

@@ -26,7 +26,11 @@ public class clsSettings
 
 	public void SaveSettings()
 	{
-		SaveXML();
+		// A list that failed to load is not written, so the file is kept as it was.
+		if (objSetting != null)
+		{
+			SaveXML();
+		}
 	}
 
 	public void LoadSettings()
@@ -76,7 +80,13 @@ public class clsSettings
 		StreamReader streamReader = new StreamReader(strSettingFilePath, new UTF8Encoding(encoderShouldEmitUTF8Identifier: false));
 		// The loaded list replaces the one in memory as is, so its count and order decide which
 		// hours appear and which rows the form's indexes point to.
-		objSetting = (List<stSetting>)xmlSerializer.Deserialize(streamReader);
-		streamReader.Close();
+		try
+		{
+			objSetting = (List<stSetting>)xmlSerializer.Deserialize(streamReader);
+		}
+		finally
+		{
+			streamReader.Close();
+		}
 	}
 }

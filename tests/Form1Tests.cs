@@ -200,6 +200,11 @@ public class Form1Tests : IDisposable
 	[Fact]
 	public void Save_ClosingWritesSettingXmlWithoutBom_AndNextStartLoadsIt()
 	{
+		File.WriteAllText(strSettingFile, "<ArrayOfStSetting>");
+		ShowForm().Close();
+		Assert.Equal("<ArrayOfStSetting>", File.ReadAllText(strSettingFile));
+		File.Delete(strSettingFile);
+
 		AddTracks("a.mp3");
 		Form1 objForm = ShowForm();
 		objForm.lstTimeTable.SelectedIndex = 5;
