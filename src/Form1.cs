@@ -189,7 +189,7 @@ namespace HomePC
 
 		private void Form1_Load(object sender, EventArgs e)
 		{
-			Text = "HomePC_v1.02";
+			Text = LL_ProgramName;
 			// A 1 ms interval fires many ticks per second; the tick compares whole seconds, so a
 			// matching time can be seen on several ticks within that second.
 			objTimer.Interval = 1;
@@ -252,7 +252,7 @@ namespace HomePC
 			if (selectedIndex != -1)
 			{
 				clsSettings.stSetting item = objSettings.objSetting[selectedIndex];
-				if (Operators.ConditionalCompareObjectNotEqual(lstMusicTable.SelectedItem, "<なし>", false))
+				if (Operators.ConditionalCompareObjectNotEqual(lstMusicTable.SelectedItem, LS_NoMusic, false))
 				{
 					item.strWeekdayMusicPath = Conversions.ToString(lstMusicTable.SelectedItem);
 				}
@@ -285,7 +285,7 @@ namespace HomePC
 		private void lstMusicTableReflesh()
 		{
 			lstMusicTable.Items.Clear();
-			lstMusicTable.Items.Add("<なし>");
+			lstMusicTable.Items.Add(LS_NoMusic);
 			string[] files = Directory.GetFiles(strMusicFolderPath);
 			checked
 			{
