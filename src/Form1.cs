@@ -46,7 +46,7 @@ namespace HomePC
 			{
 				// The setter moves the Click handler from the old button to the new one, so
 				// replacing the control never leaves a handler on both or neither.
-				EventHandler value2 = cmdTsetRun_Click;
+				EventHandler value2 = cmdTestRun1_Click;
 				Button cmdTestRun = _cmdTestRun1;
 				if (cmdTestRun != null)
 				{
@@ -198,11 +198,11 @@ namespace HomePC
 			// Settings must be loaded before either list is refreshed, since the time list is
 			// built from objSetting.
 			objSettings.LoadSettings();
-			lstTimeTalbeReflesh();
-			lstMusicTableReflesh();
+			lstTimeTableRefresh();
+			lstMusicTableRefresh();
 		}
 
-		private void cmdTsetRun_Click(object sender, EventArgs e)
+		private void cmdTestRun1_Click(object sender, EventArgs e)
 		{
 			int selectedIndex = lstTimeTable.SelectedIndex;
 			if (selectedIndex != -1)
@@ -263,14 +263,14 @@ namespace HomePC
 				// stSetting is a struct, so the edited copy has to be stored back into the list
 				// for the change to stick.
 				objSettings.objSetting[selectedIndex] = item;
-				lstTimeTalbeReflesh();
+				lstTimeTableRefresh();
 				// Refreshing clears the list and its selection, so the edited row is selected
 				// again.
 				lstTimeTable.SetSelected(selectedIndex, true);
 			}
 		}
 
-		private void lstTimeTalbeReflesh()
+		private void lstTimeTableRefresh()
 		{
 			lstTimeTable.Items.Clear();
 			checked
@@ -282,7 +282,7 @@ namespace HomePC
 			}
 		}
 
-		private void lstMusicTableReflesh()
+		private void lstMusicTableRefresh()
 		{
 			lstMusicTable.Items.Clear();
 			lstMusicTable.Items.Add(LS_NoMusic);
