@@ -273,12 +273,9 @@ namespace HomePC
 		private void lstTimeTableRefresh()
 		{
 			lstTimeTable.Items.Clear();
-			checked
+			foreach (clsSettings.stSetting item in objSettings.objSetting)
 			{
-				foreach (clsSettings.stSetting item in objSettings.objSetting)
-				{
-					lstTimeTable.Items.Add(item.strTimeText + " " + item.strWeekdayMusicPath);
-				}
+				lstTimeTable.Items.Add(item.strTimeText + " " + item.strWeekdayMusicPath);
 			}
 		}
 
@@ -287,17 +284,14 @@ namespace HomePC
 			lstMusicTable.Items.Clear();
 			lstMusicTable.Items.Add(LS_NoMusic);
 			string[] files = Directory.GetFiles(strMusicFolderPath);
-			checked
+			for (int i = 0; i < files.Length; i++)
 			{
-				for (int i = 0; i < files.Length; i++)
+				string text = files[i];
+				// The pattern is matched with binary comparison, so only lowercase ".mp3"
+				// names are listed.
+				if (LikeOperator.LikeString(text, "*.mp3", CompareMethod.Binary))
 				{
-					string text = files[i];
-					// The pattern is matched with binary comparison, so only lowercase ".mp3"
-					// names are listed.
-					if (LikeOperator.LikeString(text, "*.mp3", CompareMethod.Binary))
-					{
-						lstMusicTable.Items.Add(Path.GetFileName(text));
-					}
+					lstMusicTable.Items.Add(Path.GetFileName(text));
 				}
 			}
 		}

@@ -51,18 +51,15 @@ public class clsSettings
 		// reading.
 		objSetting = new List<stSetting>();
 		long num = 0L;
-		checked
+		do
 		{
-			do
-			{
-				stSetting item = default(stSetting);
-				item.lIndex = num;
-				item.strTimeText = num.ToString("00") + ":00:00";
-				objSetting.Add(item);
-				num++;
-			}
-			while (num <= 24);
+			stSetting item = default(stSetting);
+			item.lIndex = num;
+			item.strTimeText = num.ToString("00") + ":00:00";
+			objSetting.Add(item);
+			num++;
 		}
+		while (num <= 24);
 	}
 
 	private void SaveXML()
