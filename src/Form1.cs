@@ -286,12 +286,12 @@ namespace HomePC
 			string[] files = Directory.GetFiles(strMusicFolderPath);
 			for (int i = 0; i < files.Length; i++)
 			{
-				string text = files[i];
+				string strFilePath = files[i];
 				// The pattern is matched with binary comparison, so only lowercase ".mp3"
 				// names are listed.
-				if (LikeOperator.LikeString(text, "*.mp3", CompareMethod.Binary))
+				if (LikeOperator.LikeString(strFilePath, "*.mp3", CompareMethod.Binary))
 				{
-					lstMusicTable.Items.Add(Path.GetFileName(text));
+					lstMusicTable.Items.Add(Path.GetFileName(strFilePath));
 				}
 			}
 		}

@@ -15,19 +15,19 @@ public class clsMusicCtrl
 		// The alias is closed first because only one "music1" can be open; this also ends any
 		// track still playing.
 		stopMusic();
-		string text = "open \"" + strPath + "\" alias " + LS_Alias1;
+		string strCommand = "open \"" + strPath + "\" alias " + LS_Alias1;
 		string lpstrReturnString = "";
 		// Return values are ignored, so a missing or unplayable file fails without notice.
-		mciSendString(ref text, ref lpstrReturnString, 0, IntPtr.Zero);
-		text = "play " + LS_Alias1;
+		mciSendString(ref strCommand, ref lpstrReturnString, 0, IntPtr.Zero);
+		strCommand = "play " + LS_Alias1;
 		lpstrReturnString = "";
-		mciSendString(ref text, ref lpstrReturnString, 0, IntPtr.Zero);
+		mciSendString(ref strCommand, ref lpstrReturnString, 0, IntPtr.Zero);
 	}
 
 	public void stopMusic()
 	{
-		string text = "close " + LS_Alias1;
+		string strCommand = "close " + LS_Alias1;
 		string lpstrReturnString = "";
-		mciSendString(ref text, ref lpstrReturnString, 0, IntPtr.Zero);
+		mciSendString(ref strCommand, ref lpstrReturnString, 0, IntPtr.Zero);
 	}
 }

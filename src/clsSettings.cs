@@ -50,16 +50,16 @@ public class clsSettings
 		// Builds 25 entries, "00:00:00" through "24:00:00"; the last never matches a clock
 		// reading.
 		objSetting = new List<stSetting>();
-		long num = 0L;
+		long lHour = 0L;
 		do
 		{
 			stSetting item = default(stSetting);
-			item.lIndex = num;
-			item.strTimeText = num.ToString("00") + ":00:00";
+			item.lIndex = lHour;
+			item.strTimeText = lHour.ToString("00") + ":00:00";
 			objSetting.Add(item);
-			num++;
+			lHour++;
 		}
-		while (num <= 24);
+		while (lHour <= 24);
 	}
 
 	private void SaveXML()
